@@ -13,17 +13,17 @@ namespace DemoApp
         public static Bitmap GenerateBarcode(string text, int width = 400, int height = 100, bool pureBarcode = false, int margin = 20)
         {
             //当条码宽度小于30时，打印机可能无法打印 
-            var qrCodeWriter = new ZXing.BarcodeWriter();
+            var barcodeWriter = new ZXing.BarcodeWriter();
             //设置条形码码制 
-            qrCodeWriter.Format = BarcodeFormat.CODE_128;
+            barcodeWriter.Format = BarcodeFormat.CODE_128;
             //设置条形码大小 
-            qrCodeWriter.Options.Width = width;
-            qrCodeWriter.Options.Height = height;
+            barcodeWriter.Options.Width = width;
+            barcodeWriter.Options.Height = height;
             //设置条形码白边大小 
-            qrCodeWriter.Options.Margin = margin;
+            barcodeWriter.Options.Margin = margin;
             ///纯条形码，不显示文本
-            qrCodeWriter.Options.PureBarcode = pureBarcode;
-            return qrCodeWriter.Write(text);
+            barcodeWriter.Options.PureBarcode = pureBarcode;
+            return barcodeWriter.Write(text);
         }
 
         /// <summary>
